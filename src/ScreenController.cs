@@ -22,6 +22,7 @@ public class ScreenController : MonoBehaviour
     private void Awake()
     {
         instance = this;
+        setText();
         // Delays the first screen by one frame so other components' Awake and Start have run
         // first.
         StartCoroutine(waitStart());

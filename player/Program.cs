@@ -1,6 +1,7 @@
 // The start: builds the scene (Scene.cs) and runs its frames, turning each typed command into the tap
 // that a scene button makes, or the Android back key, until the input ends or the game quits.
 using System;
+using System.Linq;
 using UnityEngine;
 
 public class Program
@@ -22,9 +23,8 @@ public class Program
         return State();
     }
 
-    /// <summary>
-    /// Taps, runs 30 frames and tells what is shown.
-    /// </summary>
+    // Taps the button that the command names, if it is on screen, then runs 30 frames and tells
+    // what is shown.
     public static string Command(string line)
     {
         string[] words = line.Split(' ');
@@ -32,61 +32,40 @@ public class Program
         ScreenController screen = ScreenController.instance;
         MainController game = MainController.instance;
         AndroidExtras extras = game.GetComponent<AndroidExtras>();
-        switch (words[0])
+        Action tap = words[0] switch
         {
-            case "start":
-                Tap(screen.startScreen, screen.StartGame);
-                break;
-            case "more":
-                Tap(screen.startScreen, screen.More);
-                break;
-            case "type" when n >= 1 && n <= 8:
-                Tap(screen.chooseMenu, () => game.SetChoose(n));
-                break;
-            case "skin" when n >= 1 && n <= 5:
-                Tap(screen.gameMenu, () => game.SetGun(n));
-                break;
-            case "fire":
-                Tap(screen.gameMenu, () => GunInView().Shoot());
-                break;
-            case "reload":
-                Tap(screen.gameMenu, game.ReloadGun);
-                break;
-            case "silencer":
-                Tap(game.silencerBtn.enabled ? screen.gameMenu : null, game.ChangeType);
-                break;
-            case "yes":
-                Tap(screen.popup, screen.ShowVideo);
-                break;
-            case "no":
-                Tap(screen.popup, screen.ClosePopup);
-                break;
-            case "back":
-                PlayerLoop.Press(KeyCode.Escape);
-                break;
-            case "toast" when words.Length > 1:
-                extras.showToast(line.Substring(6));
-                break;
-            case "alert" when words.Length == 3:
-                extras.showAlertDialog(words[1], words[2]);
-                break;
-            case "alert" when words.Length == 4:
-                extras.showAlertDialog(words[1], words[2], words[3]);
-                break;
-            default:
-                return "unknown command: " + line;
-        }
-        PlayerLoop.Run(30);
-        return State();
-    }
-
-    // A button can be tapped only while it is shown and enabled.
-    static void Tap(GameObject panel, Action tap)
-    {
+            "start" => screen.StartGame,
+            "more" => screen.More,
+            "type" when n >= 1 && n <= 8 => () => game.SetChoose(n),
+            "skin" when n >= 1 && n <= 5 => () => game.SetGun(n),
+            "fire" => () => GunInView().Shoot(),
+            "reload" => game.ReloadGun,
+            "silencer" => game.ChangeType,
+            "yes" => screen.ShowVideo,
+            "no" => screen.ClosePopup,
+            "back" => () => PlayerLoop.Press(KeyCode.Escape),
+            "toast" when words.Length > 1 => () => extras.showToast(line.Substring(6)),
+            "alert" when words.Length == 3 => () => extras.showAlertDialog(words[1], words[2]),
+            "alert" when words.Length == 4 => () => extras.showAlertDialog(words[1], words[2], words[3]),
+            _ => null
+        };
+        GameObject panel = words[0] switch
+        {
+            "start" or "more" => screen.startScreen,
+            "type" => screen.chooseMenu,
+            "yes" or "no" => screen.popup,
+            "skin" or "fire" or "reload" => screen.gameMenu,
+            "silencer" => game.silencerBtn.enabled ? screen.gameMenu : null,
+            _ => game.gameObject
+        };
+        if (tap == null)
+            return "unknown command: " + line;
         if (panel != null && panel.activeSelf)
             tap();
         else
             Console.WriteLine("no such button on screen");
+        PlayerLoop.Run(30);
+        return State();
     }
 
     static Gun GunInView()
@@ -98,12 +77,14 @@ public class Program
     {
         ScreenController screen = ScreenController.instance;
         MainController game = MainController.instance;
-        string state = screen.startScreen.activeSelf ? "start screen" : screen.chooseMenu.activeSelf ? "weapon choice" : screen.gameMenu.activeSelf ? "game" : "nothing shown";
+        string state = screen.startScreen.activeSelf ? "start screen" : screen.chooseMenu.activeSelf ? "weapon choice" : "game";
         if (screen.gameMenu.activeSelf)
         {
             Gun gun = GunInView();
             state += ": type " + game.choose + ", skin " + game.currentGun + (SFun.getChildGameObject(gun.gameObject, "lock").activeSelf ? " (locked)" : "")
-                + ", bullets " + game.currentBullets.text + "/" + game.maxBullets.text + (gun.isSilencer() ? ", silencer on" : "");
+                + ", bullets " + game.currentBullets.text + "/" + game.maxBullets.text + (gun.isSilencer() ? ", silencer on" : "")
+                + ", shells in the air " + PlayerLoop.objects.Count(o => o.name == "shell" + game.choose && o.activeSelf)
+                + (PlayerLoop.objects.Any(o => o.name == "mag" && o.transform.parent == null) ? ", magazine thrown" : "");
         }
         if (screen.popup.activeSelf)
             state += "; popup: " + PopupText("text") + " [" + PopupText("oktext") + "] [" + PopupText("notext") + "]";

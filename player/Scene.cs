@@ -19,21 +19,19 @@ public class Scene
         game.ads = new GameObject("ads", typeof(AdmobController), typeof(ShowUnityAd));
 
         GameObject canvas = new GameObject("Canvas");
-        GameObject[] panels = { Child("startScreen", canvas), Child("chooseMenu", canvas), Child("gameScreen", canvas), Child("gameMenu", canvas), Child("tutorMenu", canvas), Child("shareMenu", canvas), Child("popup", canvas, typeof(Animator)) };
-        foreach (GameObject panel in panels)
-            panel.SetActive(false);
-        screen.startScreen = panels[0];
-        screen.chooseMenu = panels[1];
-        screen.gameScreen = panels[2];
-        screen.gameMenu = panels[3];
-        screen.tutorMenu = panels[4];
-        screen.shareMenu = panels[5];
-        screen.popup = panels[6];
+        // The panels are wired by field name, as the editor saves them.
+        foreach (string panel in new[] { "startScreen", "chooseMenu", "gameScreen", "gameMenu", "tutorMenu", "shareMenu", "popup" })
+        {
+            GameObject hidden = Child(panel, canvas);
+            hidden.SetActive(false);
+            typeof(ScreenController).GetField(panel).SetValue(screen, hidden);
+        }
+        screen.popup.AddComponent<Animator>();
         foreach (string text in new[] { "oktext", "notext", "text" })
             Child(text, screen.popup, typeof(Text));
 
         GameObject guns = Child("guns", screen.gameMenu, typeof(HorizontalScrollSnap_Guns));
-        guns.GetComponent<RectTransform>().rect = new Rect(0, 0, 720, 720);
+        guns.GetComponent<RectTransform>().rect = new Rect { width = 720 };
         Child("Content", guns);
         Child("shells", screen.gameMenu);
         game.silencerButton = Child("silencerButton", screen.gameMenu, typeof(Button), typeof(Image));
@@ -42,10 +40,9 @@ public class Scene
         game.skinNums = Enumerable.Range(1, 5).Select(i => Child("skin" + i, screen.gameMenu, typeof(Image)).GetComponent<Image>()).ToArray();
         game.skinBtnSpriteM = Enumerable.Range(0, 10).Select(i => Resources.Load<Sprite>("UI/skin" + (i / 2 + 1) + (i % 2 == 0 ? "" : "_selected"))).ToArray();
         game.skinSelected = Child("skinSelected", screen.gameMenu);
-        game.skinSelected.transform.localPosition = new Vector3(0, -400, 0);
         game.currentBullets = Child("currentBullets", screen.gameMenu, typeof(Text), typeof(FontFitter)).GetComponent<Text>();
         game.maxBullets = Child("maxBullets", screen.gameMenu, typeof(Text), typeof(FontFitter)).GetComponent<Text>();
-        game.currentBullets.GetComponent<RectTransform>().rect = game.maxBullets.GetComponent<RectTransform>().rect = new Rect(0, 0, 120, 60);
+        game.currentBullets.GetComponent<RectTransform>().rect = game.maxBullets.GetComponent<RectTransform>().rect = new Rect { height = 60 };
 
         // Types 1 to 4 carry a silencer. A shell is thrown up from y 300 and falls below y 0 in
         // about a second.
@@ -53,7 +50,7 @@ public class Scene
         {
             GameObject gun = new GameObject("gun" + type, typeof(Image), typeof(Gun));
             Child("shellPos", gun).transform.localPosition = new Vector3(100, 300, 0);
-            Child("slider", gun).GetComponent<RectTransform>().rect = new Rect(0, 0, 200, 40);
+            Child("slider", gun).GetComponent<RectTransform>().rect = new Rect { width = 200 };
             Child("mag", gun);
             Child("lock", gun).SetActive(false);
             if (type <= 4)

@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One skin copy of a weapon: it fires, throws its shells and its empty magazine, reloads and puts
-/// its silencer on and off. SetSkin finds its parts by name.
+/// One skin copy of a weapon. SetSkin finds its parts by name.
 /// </summary>
 public class Gun : MonoBehaviour
 {
@@ -24,7 +23,6 @@ public class Gun : MonoBehaviour
         slider = SFun.getChildGameObject(gameObject, "slider");
         mag = SFun.getChildGameObject(gameObject, "mag");
         lockPart = SFun.getChildGameObject(gameObject, "lock");
-        // Only the types that have a silencer hold this part.
         silencer = SFun.getChildGameObject(gameObject, "silencer");
         sliderPos = slider.transform.localPosition;
         GetComponent<Image>().sprite = Resources.Load<Sprite>("Skins/gun" + type + "_" + skin);
@@ -37,9 +35,6 @@ public class Gun : MonoBehaviour
         slider.transform.localPosition = sliderPos;
     }
 
-    /// <summary>
-    /// A locked skin does not fire, and an empty one only clicks.
-    /// </summary>
     public void Shoot()
     {
         if (lockPart.activeSelf)
@@ -51,7 +46,6 @@ public class Gun : MonoBehaviour
         }
         currentBullets--;
         SoundManager.instance.Play(isSilencer() ? "weapon_shot_silencer" : "weapon_shot", false, true);
-        // The slider recoils by sliderDelta of its width, and Update brings it back.
         slider.transform.localPosition = sliderPos - new Vector3(sliderDelta * slider.GetComponent<RectTransform>().rect.width, 0, 0);
         MainController.instance.ShellShot(shellPos);
         MainController.instance.UpdateBullets();
@@ -62,9 +56,6 @@ public class Gun : MonoBehaviour
         slider.transform.localPosition = Vector3.MoveTowards(slider.transform.localPosition, sliderPos, Time.deltaTime * sliderSpeed);
     }
 
-    /// <summary>
-    /// A gun with a magForce throws its empty magazine out, which is gone a second later.
-    /// </summary>
     public void ReloadGun()
     {
         if (magForce > 0)

@@ -9,14 +9,14 @@ namespace UnityEngine
 {
     public class PlayerLoop
     {
-        internal static List<GameObject> objects = new List<GameObject>();
-        internal static Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
-        internal static Dictionary<GameObject, float> destroys = new Dictionary<GameObject, float>();
-        internal static List<Routine> routines = new List<Routine>();
-        internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
+        public static List<GameObject> objects = new();
+        internal static Dictionary<string, Object> prefabs = new();
+        internal static Dictionary<GameObject, float> destroys = new();
+        internal static List<Routine> routines = new();
+        internal static HashSet<KeyCode> keys = new();
         internal static float time;
         static int frame;
-        static HashSet<MonoBehaviour> awoken = new HashSet<MonoBehaviour>(), live = new HashSet<MonoBehaviour>(), started = new HashSet<MonoBehaviour>();
+        static HashSet<MonoBehaviour> awoken = new(), live = new(), started = new();
 
         internal class Routine
         {
@@ -39,7 +39,6 @@ namespace UnityEngine
             awoken.Clear();
             started.Clear();
             time = 0;
-            frame = 0;
         }
 
         // A prefab is not in the scene and gets no calls; Resources.Load hands it out by its path.

@@ -25,7 +25,7 @@ namespace UnityEngine
             }
             copy.transform = (Transform)copy.components[0];
             copy.transform.parent = null;
-            copy.transform.children = new List<Transform>();
+            copy.transform.children = new();
             foreach (Transform child in original.transform)
                 Instantiate(child.gameObject).transform.SetParent(copy.transform, false);
             return copy;
@@ -47,7 +47,7 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        internal List<Component> components = new List<Component>();
+        internal List<Component> components = new();
         public Transform transform;
         public bool activeSelf { get; private set; } = true;
         internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -96,10 +96,9 @@ namespace UnityEngine
 
     public class Transform : Component, IEnumerable
     {
-        public Vector3 localPosition;
-        public Vector3 localScale = Vector3.one;
+        public Vector3 localPosition, localScale;
         public Transform parent { get; internal set; }
-        internal List<Transform> children = new List<Transform>();
+        internal List<Transform> children = new();
         public int childCount => children.Count;
 
         public Vector3 position
@@ -139,8 +138,7 @@ namespace UnityEngine
     public struct Vector3
     {
         public float x, y, z;
-        public static Vector3 zero => new Vector3(0, 0, 0);
-        public static Vector3 one => new Vector3(1, 1, 1);
+        public static Vector3 zero, one = new Vector3(1, 1, 1);
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -156,7 +154,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public static Quaternion identity => new Quaternion();
+        public static Quaternion identity;
     }
 
     public struct Color
@@ -167,8 +165,7 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public float width, height;
     }
 
     public class Sprite : Object { }
@@ -185,15 +182,16 @@ namespace UnityEngine
         public void Stop() { playing = false; }
     }
 
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float gravityScale = 1, angularVelocity;
+        public float gravityScale = 1;
         // The mass is 1, so an impulse adds itself to the velocity.
         public void AddForce(Vector2 force, ForceMode2D mode) { velocity = new Vector2(velocity.x + force.x, velocity.y + force.y); }
-        public void AddTorque(float torque, ForceMode2D mode) { angularVelocity += torque; }
+        // Nothing is drawn, so a body does not turn.
+        public void AddTorque(float torque, ForceMode2D mode) { }
     }
 
     // Nothing is drawn, so the animations have nothing to play.
@@ -218,7 +216,7 @@ namespace UnityEngine
 
     public class PlayerPrefs
     {
-        static Dictionary<string, int> ints = new Dictionary<string, int>();
+        static Dictionary<string, int> ints = new();
         public static int GetInt(string key) { return ints.GetValueOrDefault(key); }
         public static void SetInt(string key, int value) { ints[key] = value; }
         public static void DeleteAll() { ints.Clear(); }
@@ -231,20 +229,14 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) { return PlayerLoop.keys.Contains(key); }
     }
 
-    public enum SystemLanguage { English, Russian, Unknown }
+    public enum SystemLanguage { English, Russian }
 
     public class Application
     {
         public static event Action quitting;
 
-        public static SystemLanguage systemLanguage
-        {
-            get
-            {
-                string lang = Environment.GetEnvironmentVariable("LANG") ?? "";
-                return lang.StartsWith("ru") ? SystemLanguage.Russian : lang.StartsWith("en") ? SystemLanguage.English : SystemLanguage.Unknown;
-            }
-        }
+        // Russian where the LANG environment variable says so; any other is taken for English.
+        public static SystemLanguage systemLanguage => (Environment.GetEnvironmentVariable("LANG") ?? "").StartsWith("ru") ? SystemLanguage.Russian : SystemLanguage.English;
 
         public static void Quit() { Console.WriteLine("quit"); quitting?.Invoke(); }
         public static void OpenURL(string url) { Console.WriteLine("open " + url); }

@@ -49,10 +49,7 @@ namespace UnityEngine
         }
 
         // The key is up in the next frame.
-        public static void Press(KeyCode key)
-        {
-            keys.Add(key);
-        }
+        public static void Press(KeyCode key) { keys.Add(key); }
 
         public static void Run(int frames)
         {

@@ -62,10 +62,12 @@ namespace UnityEngine
                 foreach (GameObject o in objects.ToList())
                 {
                     Rigidbody2D body = o.GetComponent<Rigidbody2D>();
+                    if (body == null)
+                        continue;
                     // A body that is switched off leaves the simulation and loses its velocity.
-                    if (body != null && !o.activeInHierarchy)
+                    if (!o.activeInHierarchy)
                         body.velocity = new Vector2(0, 0);
-                    else if (body != null)
+                    else
                     {
                         body.velocity.y -= 9.81f * body.gravityScale * Time.deltaTime;
                         o.transform.position += new Vector3(body.velocity.x, body.velocity.y, 0) * Time.deltaTime;

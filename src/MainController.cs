@@ -44,7 +44,7 @@ public class MainController : MonoBehaviour
 
     public Text currentBullets;
     public Text maxBullets;
-    private float bulletSpeed=400f;
+    private float shellSpeed=400f;
     void Awake()
     {
         instance = this;
@@ -222,14 +222,14 @@ public class MainController : MonoBehaviour
 
     public void ShellShot(GameObject shellPos)
     {
-        GameObject bullet = shellStack.Get();
-        bullet.transform.position =new Vector3(shellPos.transform.position.x, shellPos.transform.position.y, shellPos.transform.position.z);
-        bullet.transform.localScale = Vector3.one;
-        bullet.SetActive(true);
-        // With bulletSpeed 400 the impulse is (-200, 600), throwing the shell up and to the left.
-        bullet.GetComponent<Rigidbody2D>().AddForce(new Vector2(-0.5f, 1.5f) * bulletSpeed, ForceMode2D.Impulse);
-        bullet.GetComponent<Rigidbody2D>().AddTorque(360, ForceMode2D.Impulse);
-        allShells.Add(bullet);
+        GameObject shell = shellStack.Get();
+        shell.transform.position = shellPos.transform.position;
+        shell.transform.localScale = Vector3.one;
+        shell.SetActive(true);
+        // With shellSpeed 400 the impulse is (-200, 600), throwing the shell up and to the left.
+        shell.GetComponent<Rigidbody2D>().AddForce(new Vector2(-0.5f, 1.5f) * shellSpeed, ForceMode2D.Impulse);
+        shell.GetComponent<Rigidbody2D>().AddTorque(360, ForceMode2D.Impulse);
+        allShells.Add(shell);
     }
     void Update()
     {

@@ -113,9 +113,9 @@ public class MainController : MonoBehaviour
         {
             GameObject g = Instantiate(Resources.Load<GameObject>("Prefabs/gun" + choose), Vector3.zero, Quaternion.identity);
             g.transform.SetParent(SFun.getChildGameObject(ScreenController.instance.gameMenu,"Content").transform);
-            g.GetComponent<RectTransform>().offsetMin = new Vector2(0, 0);
-            g.GetComponent<RectTransform>().offsetMax = new Vector2(0, 0);
-            g.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+            g.GetComponent<RectTransform>().offsetMin = Vector2.zero;
+            g.GetComponent<RectTransform>().offsetMax = Vector2.zero;
+            g.GetComponent<RectTransform>().localScale = Vector3.one;
             // Per-type values come from index choose - 1. For choose 4 that is 7 bullets, mag
             // force 200, slider delta 0.17 and slider speed 1500.
             g.GetComponent<Gun>().SetSkin(choose, i, bulletsCount[choose - 1], magForces[choose - 1], sliderDelta[choose - 1], sliderSpeed[choose - 1]);

@@ -192,12 +192,12 @@ public class MainController : MonoBehaviour
        }
         // Skins 2, 4 and 5 are locked until "choose_<type>_gun_<skin>" is nonzero, for example
         // "choose_3_gun_4". A missing key reads as 0, so they start locked.
-        int[] gunNumb = { 2, 4, 5 };
+        int[] lockedGuns = { 2, 4, 5 };
         // Runs even when the skin is unchanged, so the lock is rechecked on every call.
         allGuns[currentGun - 1].GetComponent<Gun>().HideLock();
-        for (int i = 0; i < gunNumb.Length; i++)
+        for (int i = 0; i < lockedGuns.Length; i++)
         {
-            if(currentGun == gunNumb[i])
+            if(currentGun == lockedGuns[i])
                 if (PlayerPrefs.GetInt("choose_" + choose + "_gun_" + currentGun)==0)
                 {
                     allGuns[currentGun - 1].GetComponent<Gun>().ShowLock();
